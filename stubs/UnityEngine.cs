@@ -221,13 +221,14 @@ namespace UnityEngine {
 			m?.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 		}
 		static bool Live(Component c) => !c.destroyed && c.gameObject.activeInHierarchy && (c is not Behaviour b || b.enabled);
+		static void Begin(Component c) { if (Live(c) && !c.started) { c.started = true; Call(c, "Start"); } }
 		public static void Frame() {
 			Time.deltaTime = step * Time.timeScale;
 			foreach (var c in Active.SelectMany(g => g.components).ToList()) {
-				if (!Live(c)) continue;
-				if (!c.started) { c.started = true; Call(c, "Start"); }
+				Begin(c);
 				if (Live(c)) Call(c, "Update");
 			}
+			Active.SelectMany(g => g.components).ToList().ForEach(Begin); // what the Updates brought starts before its physics
 			Physics.Step();
 			Time.realtime += step;
 			Input.mouseDown = false;

@@ -220,10 +220,9 @@ public class JobTests {
 		Assert.All(cars, car => Assert.False(car.GetComponent<SetDestination>().notCrashed));
 		var places = cars.Select(car => car.transform.position).ToArray();
 		Levels.Click(10, -15);
+		Levels.Click(10, -15);
 		Levels.Wait(20);
 		Assert.Equal(places, cars.Select(car => car.transform.position));
-		Levels.Click(10, -15);
-		Levels.Wait(1);
 		Assert.All(cars, car => Assert.False(car.GetComponent<SetDestination>().inTheArray));
 	}
 }
