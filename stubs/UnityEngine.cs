@@ -173,10 +173,10 @@ namespace UnityEngine {
 				if (!now.Contains((a, b)) && boxes.Contains(a) && boxes.Contains(b) && (a.isTrigger || b.isTrigger)) Touch(a, b, "OnTriggerExit");
 			touching = now;
 		}
-		static void Touch(Collider a, Collider b, string trigger) {
+		static void Touch(Collider a, Collider b, string message) {
 			bool isTrigger = a.isTrigger || b.isTrigger;
-			a.gameObject.SendMessage(isTrigger ? trigger : "OnCollisionEnter", isTrigger ? (object)b : new Collision { gameObject = b.gameObject });
-			b.gameObject.SendMessage(isTrigger ? trigger : "OnCollisionEnter", isTrigger ? (object)a : new Collision { gameObject = a.gameObject });
+			a.gameObject.SendMessage(isTrigger ? message : "OnCollisionEnter", isTrigger ? (object)b : new Collision { gameObject = b.gameObject });
+			b.gameObject.SendMessage(isTrigger ? message : "OnCollisionEnter", isTrigger ? (object)a : new Collision { gameObject = a.gameObject });
 		}
 	}
 
