@@ -29,7 +29,7 @@ public static class Levels {
 		thing.SetActive(active);
 		return thing;
 	}
-	static T With<T>(GameObject on, bool enabled = true) where T : Behaviour {
+	static T With<T>(GameObject on, bool enabled) where T : Behaviour {
 		var behaviour = on.AddComponent<T>();
 		behaviour.enabled = enabled;
 		return behaviour;
