@@ -100,10 +100,16 @@ public class JobTests {
 		Assert.True(light.stop);
 		Assert.Equal(0, light.myLight.color.g);
 		Levels.Wait(60);
-		Assert.False(Find("Chaser").GetComponent<FollowPlayer>().enabled);
+		var follow = Find("Chaser").GetComponent<FollowPlayer>();
+		Assert.False(follow.enabled);
 		Assert.Equal(-20, At("Chaser").x, 1);
+		light.Switch();
+		Assert.True(follow.enabled);
+		Levels.Click(-17, 0);
+		Levels.Click(-17, 0);
+		Assert.False(follow.enabled);
 		Levels.Click(10, -15);
-		Assert.True(Find("Chaser").GetComponent<FollowPlayer>().enabled);
+		Assert.True(follow.enabled);
 		Levels.Wait(100);
 		Assert.True(Find("WalkingCubeUp2").GetComponent<SetDestination>().inTheArray);
 		Assert.True(Vector3.Distance(new Vector3(10, 0, -15), At("WalkingCubeUp2")) < 2);

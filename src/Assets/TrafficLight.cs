@@ -105,7 +105,7 @@ public class TrafficLight : MonoBehaviour {
 			}
 			
 			
-			if(GetComponent<Collider>().gameObject==chaser)
+			if(chaser)
 			{
 				chaser.gameObject.GetComponent<FollowPlayer>().enabled=true;
 				chaser=null;
