@@ -46,7 +46,6 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 		public GameObject(string name) { this.name = name; Engine.scene.Add(this); Add(typeof(Transform)); }
-		public GameObject gameObject => this;
 		public Transform transform => (Transform)components[0];
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) { activeSelf = value; }

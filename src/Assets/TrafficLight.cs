@@ -75,8 +75,8 @@ public class TrafficLight : MonoBehaviour {
 		}
 		
 		if(chaser){
-			chaser.gameObject.GetComponent<FollowPlayer>().enabled=true;
-			chaser.gameObject.GetComponent<FollowPlayer>().Reset();
+			chaser.GetComponent<FollowPlayer>().enabled=true;
+			chaser.GetComponent<FollowPlayer>().Reset();
 			chaser=null;
 		}
 
@@ -107,7 +107,7 @@ public class TrafficLight : MonoBehaviour {
 			
 			if(chaser)
 			{
-				chaser.gameObject.GetComponent<FollowPlayer>().enabled=true;
+				chaser.GetComponent<FollowPlayer>().enabled=true;
 				chaser=null;
 			}
 		}
