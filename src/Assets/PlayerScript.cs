@@ -71,9 +71,9 @@ public class PlayerScript : MonoBehaviour {
 		trafLight=false;
 	}
 
-	void OnCollisionEnter(Collision collider){
+	void OnCollisionEnter(Collision collision){
 	
-		if(collider.gameObject.name=="WalkingCubeUp1" || collider.gameObject.name=="WalkingCubeUp2" || collider.gameObject.name=="WalkingCubeRight3" || collider.gameObject.name=="Chaser"){
+		if(collision.gameObject.name=="WalkingCubeUp1" || collision.gameObject.name=="WalkingCubeUp2" || collision.gameObject.name=="WalkingCubeRight3" || collision.gameObject.name=="Chaser"){
 			if(!hasNotPlayedSound)return;
 			GetComponent<NavMeshAgent>().SetDestination(transform.position);
 			enabled=false;

@@ -72,18 +72,18 @@ public class SetDestination : MonoBehaviour {
 
 
 	
-	void OnCollisionEnter(Collision collider){
+	void OnCollisionEnter(Collision collision){
 		if(!notCrashed)return;
-		if(collider.gameObject.name!=gameObject.name){
-			if(collider.gameObject.name=="Player" || collider.gameObject.name=="WalkingCubeUp1" || collider.gameObject.name=="WalkingCubeUp2" || collider.gameObject.name=="WalkingCubeRight3"){
-				if(collider.gameObject.GetComponent<SetDestination>()!=null && collider.gameObject.GetComponent<SetDestination>().notCrashed){
+		if(collision.gameObject.name!=gameObject.name){
+			if(collision.gameObject.name=="Player" || collision.gameObject.name=="WalkingCubeUp1" || collision.gameObject.name=="WalkingCubeUp2" || collision.gameObject.name=="WalkingCubeRight3"){
+				if(collision.gameObject.GetComponent<SetDestination>()!=null && collision.gameObject.GetComponent<SetDestination>().notCrashed){
 					GetComponent<NavMeshAgent>().SetDestination(transform.position);
 					enabled=false;
 					
-					collider.gameObject.GetComponent<NavMeshAgent>().SetDestination(collider.gameObject.transform.position);
-					collider.gameObject.GetComponent<SetDestination>().enabled=false;
+					collision.gameObject.GetComponent<NavMeshAgent>().SetDestination(collision.gameObject.transform.position);
+					collision.gameObject.GetComponent<SetDestination>().enabled=false;
 					notCrashed=false;
-					collider.gameObject.GetComponent<SetDestination>().notCrashed=false;
+					collision.gameObject.GetComponent<SetDestination>().notCrashed=false;
 
 				}
 
