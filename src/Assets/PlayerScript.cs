@@ -95,7 +95,7 @@ public class PlayerScript : MonoBehaviour {
 			Camera.main.gameObject.AddComponent<GameOverScript>();
 		}
 	}
-	public void changeBlurSpread(float valuet){
-		blur.iterations=(int) valuet;
+	public void changeBlurSpread(float value){
+		blur.iterations=(int) value;
 	}
 }
