@@ -3,7 +3,7 @@ using UnityEngine;
 public class SetTargetEnding : MonoBehaviour {
 	public GameObject target;
 	private float timer;
-	private Vector3 targeta;
+	private Vector3 targetPosition;
 	private bool once=true;
 	private bool once2=true;
 	public GameObject denial;
@@ -15,7 +15,7 @@ public class SetTargetEnding : MonoBehaviour {
 	void Start () {
 		Time.timeScale=7f;
 		GetComponent<NavMeshAgent>().SetDestination(target.transform.position);
-		targeta=target.transform.position;
+		targetPosition=target.transform.position;
 
 		GameObject e = GameObject.Find("Ost");
 		if(e!=null)Destroy(e);
@@ -24,7 +24,7 @@ public class SetTargetEnding : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Vector3.Distance(targeta,transform.position)<1f && once){
+		if(Vector3.Distance(targetPosition,transform.position)<1f && once){
 			once=false;
 			GetComponent<NavMeshAgent>().enabled=false;
 			AudioSource.PlayClipAtPoint(merdaccia,Camera.main.transform.position,.4f);
