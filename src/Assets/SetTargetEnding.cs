@@ -17,8 +17,8 @@ public class SetTargetEnding : MonoBehaviour {
 		GetComponent<NavMeshAgent>().SetDestination(target.transform.position);
 		targetPosition=target.transform.position;
 
-		GameObject e = GameObject.Find("Ost");
-		if(e!=null)Destroy(e);
+		GameObject ost = GameObject.Find("Ost");
+		if(ost!=null)Destroy(ost);
 		
 	}
 	
