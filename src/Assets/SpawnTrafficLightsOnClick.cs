@@ -27,7 +27,7 @@ public class SpawnTrafficLightsOnClick : MonoBehaviour {
 		}
 
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		RaycastHit hit=new RaycastHit();
+		RaycastHit hit;
 		
 
 
