@@ -1,11 +1,11 @@
-// One test a job of ../shared/JOBS.md, played through the levels that example/ builds, then the rules they rest on.
+// What a player does, played through the levels that example/ builds, then the rules it rests on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 	static GameObject Find(string name) => GameObject.Find(name);
 	static Vector3 At(string name) => Find(name).transform.position;
 	static int Said(string line) => Engine.Log.Count(said => said == line);
